@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class GunAnimatorState : StateMachineBehaviour {
 	
-	void OnStateExit(Animator anim, AnimatorStateInfo stateInfo, int layerIndex) {
+	override public void OnStateExit(Animator anim, AnimatorStateInfo stateInfo, int layerIndex) {
 		GunControl gunControl = anim.GetComponent<GunControl>();
 		if (stateInfo.IsName("Reload")) {
 			gunControl.CheckWasZoomed();
