@@ -17,7 +17,7 @@ namespace UnityEngine
 		static readonly List<GameObject> objects = new List<GameObject>();
 		static readonly List<KeyValuePair<Object, double>> doomed = new List<KeyValuePair<Object, double>>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
-		static bool building;
+		internal static bool building;
 		static object pendingScene;
 		internal static int frame;
 
@@ -44,7 +44,8 @@ namespace UnityEngine
 		/// <summary>Forgets everything: scenes, objects, time and events (for tests).</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in objects.ToList()) go.destroyed = true;
+			foreach (GameObject go in objects.ToList())
+				if (go.transform.parent == null) Kill(go);
 			objects.Clear(); doomed.Clear(); sceneNames.Clear(); builders.Clear();
 			Log = null; StateEntered = null;
 			pendingScene = null; quit = false; frame = 0; loadedLevel = -1; loadedLevelName = "";

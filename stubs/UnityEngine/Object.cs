@@ -49,15 +49,22 @@ namespace UnityEngine
 	/// <summary>Copies a hierarchy with its components' field values, as Instantiate does.</summary>
 	static class Copier
 	{
+		/// <summary>The copy wakes only once it is whole, when the caller activates it.</summary>
 		public static GameObject Copy(GameObject source)
 		{
 			var map = new Dictionary<Object, Object>();
-			GameObject root = Clone(source, null, map);
-			root.name = source.name + "(Clone)";
-			foreach (var pair in map)
-				if (pair.Key is Component c)
-					CopyFields(c, (Component)pair.Value, map);
-			return root;
+			bool was = Engine.building;
+			Engine.building = true;
+			try
+			{
+				GameObject root = Clone(source, null, map);
+				root.name = source.name + "(Clone)";
+				foreach (var pair in map)
+					if (pair.Key is Component c)
+						CopyFields(c, (Component)pair.Value, map);
+				return root;
+			}
+			finally { Engine.building = was; }
 		}
 
 		static GameObject Clone(GameObject source, Transform parent, Dictionary<Object, Object> map)
@@ -103,6 +110,13 @@ namespace UnityEngine
 			}
 		}
 
+		/// <summary>A plain class marked [Serializable], which Unity stores inside the script.</summary>
+		internal static bool Serializable(Type t)
+		{
+			return t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t)
+				&& t != typeof(string) && !t.IsArray && !typeof(ICollection).IsAssignableFrom(t) && !typeof(Delegate).IsAssignableFrom(t);
+		}
+
 		static object Remap(object value, Dictionary<Object, Object> map)
 		{
 			if (value is Object o)
@@ -114,6 +128,8 @@ namespace UnityEngine
 					arr.SetValue(Remap(arr.GetValue(i), map), i);
 				return arr;
 			}
+			if (value != null && Serializable(value.GetType()))
+				return typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(value, null);
 			if (value is ICollection && value.GetType().IsGenericType)
 				return Activator.CreateInstance(value.GetType(), value);
 			return value;
@@ -158,6 +174,10 @@ namespace UnityEngine
 		{
 			var c = (Component)Activator.CreateInstance(type, true);
 			c.gameObject = this;
+			// As Unity's serializer does, a script's serializable class fields are never null.
+			foreach (FieldInfo f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+				if (Copier.Serializable(f.FieldType) && f.GetValue(c) == null)
+					f.SetValue(c, Activator.CreateInstance(f.FieldType, true));
 			components.Add(c);
 			Engine.Added(c);
 			return c;
