@@ -19,8 +19,11 @@ public class TestScript : MonoBehaviour {
 	}
 
 	void CheckVideo() {
+		status.text = Advertisement.IsReady("rewardedVideo") ? "Ready" : "Caching...";
 	}
 
 	public void ShowReward() {
+		if (Advertisement.IsReady("rewardedVideo"))
+			Advertisement.Show("rewardedVideo");
 	}
 }
