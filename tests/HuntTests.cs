@@ -300,6 +300,7 @@ public class HuntTests : GameTest
 		Do("PlayerControl.Shoot");
 		string clear = Do("wait 20");
 		Assert.Contains("LevelClearMenu/headShotBonusText text: 1000", clear);
+		Assert.Contains("sound levelCompleteSFX", clear);
 		Assert.Equal(1600, PlayerPrefs.GetInt("MyMoney"));
 		Assert.Equal(2, PlayerPrefs.GetInt("Campaign"));
 		Assert.Equal(1, PlayerPrefs.GetInt("ZoomUnlocked"));
@@ -354,6 +355,27 @@ public class HuntTests : GameTest
 		string passing = Do("wait 6");
 		Assert.Contains("Buffalo(Clone) enters Run", passing);
 		Assert.DoesNotContain("GameOverMenu", passing);
+	}
+
+	[Fact]
+	public void TheStampedeStopsAtTheFinalShot()
+	{
+		Hunt("Level4");
+		Do("wait 4");
+		Assert.Contains("Objective text: Kill two buffalo (1/2)", ShootRunner());
+		Do("wait 3.5");
+		Assert.Contains("shown BulletCamera", ShootRunner());
+		var before = new System.Collections.Generic.HashSet<GameObject>(Engine.Objects.Where(o => o.name == "Buffalo(Clone)"));
+		Assert.Contains("shown LevelClearMenu", Do("wait 25"));
+		Assert.All(Engine.Objects.Where(o => o.name == "Buffalo(Clone)"), o => Assert.Contains(o, before));
+	}
+
+	/// <summary>Shoots the running buffalo nearest the middle, leading it by the frames the drag takes.</summary>
+	string ShootRunner()
+	{
+		AnimalAI runner = Engine.Objects.Select(o => o.GetComponent<AnimalAI>()).Where(a => a && !a.dead).OrderBy(a => System.Math.Abs(a.transform.position.x)).First();
+		AimAt(runner.transform.position + Vector3.up * 1.5f + Vector3.right * 8f * 3f / 60f);
+		return Do("PlayerControl.Shoot");
 	}
 
 	[Fact]
