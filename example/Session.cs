@@ -38,6 +38,8 @@ public class Session
 		else if (words[0] == "slide" && words.Length == 3) Slide(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture));
 		else if (words[0].Contains('.')) { Press(words[0], words.Length > 1 ? words[1] : null); Engine.Step(); }
 		else output.Add("unknown command: " + line);
+		// A scene that just loaded is first seen once its Start calls have run.
+		if (output.Any(l => l.StartsWith("scene ")) && !Engine.quit) Engine.Step();
 		return Flush();
 	}
 
