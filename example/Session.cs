@@ -149,7 +149,9 @@ public class Session
 				output.Add("shown " + kv.Key);
 		}
 		foreach (var kv in shown)
-			if (kv.Value == "" && !now.ContainsKey(kv.Key))
+			if (kv.Key.EndsWith(" button") && !now.ContainsKey(kv.Key) && now.ContainsKey(kv.Key.Substring(0, kv.Key.Length - 7)))
+				output.Add(kv.Key + ": interactable");
+			else if (kv.Value == "" && !now.ContainsKey(kv.Key))
 				if (!(Parent(kv.Key) is string parent) || now.ContainsKey(parent) || !shown.ContainsKey(parent))
 					output.Add("hidden " + kv.Key);
 		shown = now;

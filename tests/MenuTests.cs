@@ -111,7 +111,9 @@ public class MenuTests : GameTest
 		Assert.Contains("shown CampaignPanel/lockImage", special);
 		Assert.Contains("CampaignPanel/Hunt button: not interactable", special);
 		Assert.Contains("refused: CampaignPanelScript.StartHunt", Do("CampaignPanelScript.StartHunt"));
-		Assert.Contains("shown CampaignPanel/HuntingRifle", Do("CampaignPanelScript.ChangeGun -1"));
+		string rifle = Do("CampaignPanelScript.ChangeGun -1");
+		Assert.Contains("shown CampaignPanel/HuntingRifle", rifle);
+		Assert.Contains("CampaignPanel/Hunt button: interactable", rifle);
 		Do("CampaignPanelScript.ChangeZoom");
 		Assert.Equal(0, PlayerPrefs.GetInt("Zoom"));
 		Do("CampaignPanelScript.StartHunt");
