@@ -108,8 +108,8 @@ public static partial class Scenes
 		root.transform.eulerAngles = new Vector3(0, yaw, 0);
 		GameObject model = Build.Obj("Model", root.transform, typeof(Animator), typeof(AnimalAnimationEvents));
 		model.GetComponent<Animator>().runtimeAnimatorController = controller;
-		Collider(root.transform, "Head", 2.35f, 0.25f);
-		Collider(root.transform, "Neck", 2.0f, 0.15f);
+		Collider(root.transform, "Head", 2.7f, 0.3f);
+		Collider(root.transform, "Neck", 2.25f, 0.15f);
 		Collider(root.transform, "Body", 1.5f, 0.6f);
 		Collider(root.transform, "Lung", 1.5f, 0.3f);
 		Collider(root.transform, "Leg", 0.5f, 0.3f);

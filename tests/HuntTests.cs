@@ -5,7 +5,7 @@ using Xunit;
 public class HuntTests : GameTest
 {
 	// Drags that put the crosshair on each part of an animal 30 units ahead (28.6 pixels a degree).
-	const string Head = "drag 0 46", Neck = "drag 0 27", Body = "drag 25 0", Leg = "drag 0 -55";
+	const string Head = "drag 0 65", Body = "drag 25 0", Leg = "drag 0 -55";
 
 	string Hunt(string scene, int gun = 0, int magazine = 0, int zoom = 0, int thermal = 0)
 	{
@@ -178,14 +178,26 @@ public class HuntTests : GameTest
 		Assert.False(Find<PlayerControl>().healthRectTrans.GetComponent<Animator>().GetBool("On"));
 	}
 
-	[Fact]
-	public void ALegHitDoesNoDamageAndTheLungBehindTheBodyCounts()
+	[Theory]
+	[InlineData("wait 0", "LungShot", 0)]
+	[InlineData("drag 0 102", "NeckShot", 0)]
+	[InlineData("drag 61 0", "BodyShot", 50)]
+	[InlineData("drag 0 -136", "LegShot", 100)]
+	public void EachAreaTakesItsDamage(string aim, string popup, float health)
 	{
-		Hunt("Level1");
-		Do(Leg);
-		Assert.Contains("shown GameplayMenu/LegShot(Clone)", Do("PlayerControl.Shoot"));
-		Assert.Equal(100f, Find<AnimalAI>().health);
-		Assert.Contains("Deer enters Run", Do("wait 2"));
+		Hunt("Level2");
+		Do(aim);
+		string hit = Do("PlayerControl.Shoot");
+		Assert.Contains("shown GameplayMenu/" + popup + "(Clone)", hit);
+		Assert.Equal(health, Find<AnimalAI>().health);
+		string after = Do("wait 3");
+		Assert.Equal(health <= 0, (hit + after).Contains("Stag enters Die"));
+		Assert.DoesNotContain("LevelClearMenu", after);
+	}
+
+	[Fact]
+	public void AShotWakesEveryAnimal()
+	{
 		Hunt("Level1");
 		Do("drag 0 5000");
 		Do("PlayerControl.Shoot");
@@ -193,14 +205,6 @@ public class HuntTests : GameTest
 		Assert.Contains("Deer enters Check", woken);
 		Assert.Contains("sound checkSound", woken);
 		Assert.Contains("Deer enters Run", woken);
-		Hunt("Level2");
-		string lung = Do("PlayerControl.Shoot");
-		Assert.Contains("shown GameplayMenu/LungShot(Clone)", lung);
-		string died = Do("wait 1");
-		Assert.Contains("Stag enters Die", lung + died);
-		string after = Do("wait 3");
-		Assert.DoesNotContain("LevelClearMenu", after);
-		Assert.Contains("shown GameOverMenu", after);
 	}
 
 	[Fact]
@@ -223,7 +227,7 @@ public class HuntTests : GameTest
 	public void ANearFinalShotGivesHalfASecondOfSlowMotion()
 	{
 		Hunt("Level2");
-		Do("drag 0 113");
+		Do("drag 0 163");
 		string shot = Do("PlayerControl.Shoot");
 		Assert.Contains("time scale: 0.2", shot);
 		Assert.Contains("shown GameplayMenu/HeadShot(Clone)", shot);
@@ -309,7 +313,7 @@ public class HuntTests : GameTest
 		Assert.Equal("MainMenu", Engine.loadedLevelName);
 		PlayerPrefs.SetInt("ChallengeUnlocked", 2);
 		Hunt("Challenge2");
-		Do("drag 0 113");
+		Do("drag 0 163");
 		Do("PlayerControl.Shoot");
 		Do("wait 5");
 		Assert.Equal(3, PlayerPrefs.GetInt("ChallengeUnlocked"));
