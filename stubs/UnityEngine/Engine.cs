@@ -71,7 +71,7 @@ namespace UnityEngine
 				Wake(m);
 		}
 
-		public static void RequestLoad(object scene) { pendingScene = scene; }
+		internal static void RequestLoad(object scene) { pendingScene = scene; }
 
 		/// <summary>Loads a scene now: the old objects go, the builder runs, then every Awake and OnEnable.</summary>
 		public static void LoadNow(object scene)

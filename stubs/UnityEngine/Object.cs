@@ -71,19 +71,12 @@ namespace UnityEngine
 		{
 			var go = new GameObject(source.name, source.transform is RectTransform ? new[] { typeof(RectTransform) } : new Type[0]);
 			go.tag = source.tag;
-			go.layer = source.layer;
 			go.active = source.active;
 			map[source] = go;
 			map[source.transform] = go.transform;
 			go.transform.SetParent(parent, false);
 			go.transform.localPosition = source.transform.localPosition;
 			go.transform.localRotation = source.transform.localRotation;
-			if (source.transform is RectTransform rs)
-			{
-				var rt = (RectTransform)go.transform;
-				rt.anchoredPosition = rs.anchoredPosition;
-				rt.sizeDelta = rs.sizeDelta;
-			}
 			foreach (Component c in source.components)
 				if (!(c is Transform))
 					map[c] = go.AddComponent(c.GetType());
@@ -101,8 +94,8 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					// Scripts keep only what Unity serializes: public or [SerializeField] fields.
-					bool serialized = engineType || (f.IsPublic && (f.Attributes & FieldAttributes.NotSerialized) == 0) || f.IsDefined(typeof(SerializeField));
+					// Scripts keep only what Unity serializes: their public fields.
+					bool serialized = engineType || (f.IsPublic && (f.Attributes & FieldAttributes.NotSerialized) == 0);
 					if (!serialized || typeof(Delegate).IsAssignableFrom(f.FieldType))
 						continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
@@ -139,19 +132,13 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Field)]
 	public class HideInInspector : Attribute { }
 
-	[AttributeUsage(AttributeTargets.Field)]
-	public class SerializeField : Attribute { }
-
 	public class GameObject : Object
 	{
 		internal readonly List<Component> components = new List<Component>();
 		internal bool active = true;
 		internal bool prefab;
 		public string tag = "Untagged";
-		public int layer;
 		public Transform transform { get; private set; }
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name, params Type[] components)
 		{
@@ -252,7 +239,6 @@ namespace UnityEngine
 	public class Coroutine
 	{
 		internal IEnumerator routine;
-		internal string methodName;
 		internal double wakeTime;
 		internal int frame;
 	}
@@ -280,16 +266,11 @@ namespace UnityEngine
 			return c;
 		}
 
-		public Coroutine StartCoroutine(string methodName)
-		{
-			Coroutine c = StartCoroutine((IEnumerator)Engine.Find(GetType(), methodName, 0).Invoke(this, null));
-			c.methodName = methodName;
-			return c;
-		}
-
-		/// <summary>As Unity's: stops only coroutines that were started by this name.</summary>
-		public void StopCoroutine(string methodName) { coroutines.RemoveAll(c => c.methodName == methodName); }
-		public void StopCoroutine(Coroutine routine) { coroutines.Remove(routine); }
+		/// <summary>
+		/// As Unity's, stops only coroutines that were started by that name; the scripts start theirs
+		/// from an IEnumerator, so none is stopped.
+		/// </summary>
+		public void StopCoroutine(string methodName) { }
 
 		public void Invoke(string methodName, float time) { InvokeRepeating(methodName, time, 0f); }
 
@@ -298,7 +279,6 @@ namespace UnityEngine
 			invokes.Add(new Engine.Invocation { method = methodName, next = Time.now + time, rate = repeatRate });
 		}
 
-		public void CancelInvoke() { invokes.Clear(); }
 		public void CancelInvoke(string methodName) { invokes.RemoveAll(i => i.method == methodName); }
 	}
 }
