@@ -319,7 +319,7 @@ public static partial class Scenes
 			bear.Attacker = true;
 			bear.health = 200;
 			bear.runSpeed = 4;
-			GetAttack(bear).attackDistance = 4;
+			bear.GetComponent<AnimalAttack>().attackDistance = 4;
 			bear.walkPoints = new[] { Point("Walk1", 0, 30), Point("Walk2", -5, 31) };
 			bear.runPoints = new[] { Point("Run1", 6, 18), Point("Run2", 2, 8) };
 			startCamera.animal = bear.transform;
@@ -354,8 +354,6 @@ public static partial class Scenes
 			SetObjective(play, "Kill the crocodile", "猎杀鳄鱼", "Tuez le crocodile", "Mata al cocodrilo", "Mate o crocodilo");
 		}
 	}
-
-	static AnimalAttack GetAttack(AnimalAI ai) { return ai.GetComponent<AnimalAttack>(); }
 
 	static void SetObjective(GameplayControl play, string uk, string zh, string fr, string es, string pt)
 	{
