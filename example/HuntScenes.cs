@@ -214,7 +214,7 @@ public static partial class Scenes
 		player.zoomSlider.GetComponent<ZoomSlider>().scope = scope;
 		Build.Ui("Knob", player.zoomSlider.transform, typeof(Image));
 		player.zoomSlider.SetActive(false);
-		player.biteImage = Build.Ui("Bite", gameplay, typeof(Image));
+		player.biteImage = Build.Ui("Bite", canvas, typeof(Image));
 		player.biteImage.SetActive(false);
 		player.healthRectTrans = (RectTransform)Build.Ui("HealthBar", gameplay, typeof(Animator)).transform;
 		Build.Bar("Fill", player.healthRectTrans);
@@ -258,7 +258,7 @@ public static partial class Scenes
 
 		// The loadout the level asks for, by variant: gun, magazine, zoom, thermal.
 		int[][] loadouts = { new[] { 0, 0, 0, 0 }, new[] { 0, 0, 1, 0 }, new[] { 1, 0, 1, 1 }, new[] { 2, 1, 0, 0 }, new[] { 0, 1, 0, 0 } };
-		GameObject selection = Build.Ui("GunSelection", canvas, typeof(AudioSource), typeof(GunSelection));
+		GameObject selection = Build.Ui("GunSelection", start, typeof(AudioSource), typeof(GunSelection));
 		var sel = selection.GetComponent<GunSelection>();
 		sel.gun = loadouts[kind][0]; sel.magazine = loadouts[kind][1]; sel.zoom = loadouts[kind][2]; sel.thermal = loadouts[kind][3] == 1;
 		Transform panel = (sel.gunSelectionPanel = Build.Ui("GunSelectionPanel", selection.transform)).transform;

@@ -97,6 +97,7 @@ public static partial class Scenes
 			challenges.challenges[i].glowIMG = Build.Ui("Glow", b.transform, typeof(Image)).GetComponent<Image>();
 			challenges.challenges[i].lockIMG = Build.Ui("Lock", b.transform, typeof(Image)).GetComponent<Image>();
 			challenges.challenges[i].completeText = Build.Text("Complete", b.transform, "COMPLETE").gameObject;
+			challenges.challenges[i].completeText.SetActive(false);
 		}
 		challenges.energyNote = Build.Text("EnergyNote", chp, "NOT ENOUGH ENERGY").gameObject;
 		Build.Fill(challenges, chp);

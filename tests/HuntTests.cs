@@ -43,6 +43,9 @@ public class HuntTests : GameTest
 		string bill = Open("Level3");
 		Assert.Contains("GunSelectionPanel/Total text: 9500", bill);
 		Assert.Contains("GunSelectionPanel/Gun text: Special Sniper", bill);
+		Do("GameplayControl.StartGame");
+		Assert.Contains("refused: GunSelection.Equip", Do("GunSelection.Equip"));
+		Open("Level3");
 		Do("GunSelection.Equip");
 		Assert.Equal(500, PlayerPrefs.GetInt("MyMoney"));
 		Assert.Equal(1, PlayerPrefs.GetInt("Gun"));
@@ -290,7 +293,7 @@ public class HuntTests : GameTest
 		string bite = Do("wait 25");
 		Assert.Contains("Bear enters Attack", bite);
 		Assert.Contains("sound playerDeathSFX", bite);
-		Assert.True(Find<PlayerControl>().biteImage.activeSelf);
+		Assert.Contains("shown Bite", bite);
 		Assert.True(Find<GunControl>().GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName("Shake"));
 		Assert.Contains("shown GameOverMenu", bite);
 	}

@@ -176,6 +176,7 @@ public class MenuTests : GameTest
 		Assert.True(marks[11].glowIMG.enabled);
 		Assert.True(marks[10].completeText.activeSelf);
 		Assert.False(marks[11].completeText.activeSelf);
+		Assert.False(marks[19].completeText.activeSelf);
 		Assert.True(marks[12].lockIMG.enabled);
 		Assert.False(marks[11].lockIMG.enabled);
 		Assert.Contains("refused: ChallengesScript.ChangeChallenge 13", Do("ChallengesScript.ChangeChallenge 13"));
