@@ -21,12 +21,11 @@ namespace UnityEngine
 		public override int GetHashCode() { return base.GetHashCode(); }
 		public override string ToString() { return name; }
 
+		/// <summary>A copy where the original stands.</summary>
 		public static T Instantiate<T>(T original) where T : Object
 		{
-			GameObject source = original as GameObject ?? (original as Component).gameObject;
-			GameObject copy = Copier.Copy(source);
-			Engine.Activate(copy);
-			return original is GameObject ? copy as T : copy.GetComponent(original.GetType()) as T;
+			Transform source = (original as GameObject ?? (original as Component).gameObject).transform;
+			return (T)Instantiate(original, source.position, source.rotation);
 		}
 
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
