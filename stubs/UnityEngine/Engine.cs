@@ -44,9 +44,8 @@ namespace UnityEngine
 		/// <summary>Forgets everything: scenes, objects, time and events (for tests).</summary>
 		public static void Reset()
 		{
-			foreach (GameObject go in objects.ToList())
-				if (go.transform.parent == null) Kill(go);
-			objects.Clear(); doomed.Clear(); sceneNames.Clear(); builders.Clear();
+			ClearObjects();
+			sceneNames.Clear(); builders.Clear();
 			Log = null; StateEntered = null;
 			pendingScene = null; quit = false; frame = 0; loadedLevel = -1; loadedLevelName = "";
 			Time.now = 0; Time.timeScale = 1f; Time.fixedDeltaTime = 0.02f; AudioListener.volume = 1f;
@@ -82,10 +81,7 @@ namespace UnityEngine
 				Say("no scene " + scene + " to load");
 				return;
 			}
-			foreach (GameObject go in objects.ToList())
-				if (go.transform.parent == null) Kill(go);
-			objects.Clear();
-			doomed.Clear();
+			ClearObjects();
 			loadedLevel = index;
 			loadedLevelName = sceneNames[index];
 			building = true;
@@ -94,6 +90,14 @@ namespace UnityEngine
 			Say("scene " + loadedLevelName);
 			foreach (GameObject go in objects.ToList())
 				if (go.transform.parent == null && !go.prefab && go.activeInHierarchy) Activate(go);
+		}
+
+		static void ClearObjects()
+		{
+			foreach (GameObject go in objects.ToList())
+				if (go.transform.parent == null) Kill(go);
+			objects.Clear();
+			doomed.Clear();
 		}
 
 		/// <summary>Runs Awake (once) and OnEnable for the scripts under an object that just became active.</summary>
