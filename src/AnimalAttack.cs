@@ -14,6 +14,10 @@ public class AnimalAttack : MonoBehaviour {
 		InvokeRepeating("CheckDestination", 0f, 1f);
 	}
 	
+	void OnDisable() {
+		CancelInvoke("CheckDestination");
+	}
+	
 	void Awake() {
 		animal = GetComponent<AnimalAI>();
 		enabled = false;

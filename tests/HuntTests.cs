@@ -288,6 +288,11 @@ public class HuntTests : GameTest
 	public void AnAttackerBitesAndTheGameIsOver()
 	{
 		Hunt("Level3");
+		AnimalAttack chase = Find<AnimalAttack>();
+		chase.enabled = true;
+		chase.enabled = false;
+		Do("wait 1.5");
+		Assert.False(Find<AnimalAI>().running);
 		Do(Leg);
 		Do("PlayerControl.Shoot");
 		string bite = Do("wait 25");
