@@ -142,7 +142,9 @@ public class AnimalAI : MonoBehaviour {
 	
 	private void ResumeMotion() {
 		agent.speed = initialSpeed;
-		agent.Resume();
+		if (!dead) {
+			agent.Resume();
+		}
 		if (anim) {
 			anim.speed = 1f;
 		}

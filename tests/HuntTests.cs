@@ -376,9 +376,12 @@ public class HuntTests : GameTest
 		Do("wait 4");
 		Assert.Contains("Objective text: Kill two buffalo (1/2)", ShootRunner());
 		Do("wait 3.5");
+		Transform fallen = Engine.Objects.Select(o => o.GetComponent<AnimalAI>()).First(a => a && a.dead).transform;
+		Vector3 fell = fallen.position;
 		Assert.Contains("shown BulletCamera", ShootRunner());
 		var before = new System.Collections.Generic.HashSet<GameObject>(Engine.Objects.Where(o => o.name == "Buffalo(Clone)"));
 		Assert.Contains("shown LevelClearMenu", Do("wait 25"));
+		Assert.True(fallen.position == fell);
 		Assert.All(Engine.Objects.Where(o => o.name == "Buffalo(Clone)"), o => Assert.Contains(o, before));
 	}
 
