@@ -68,7 +68,7 @@ public class Notifications : MonoBehaviour {
 		if (PlayerPrefs.GetInt ("EnergyNotificationScheduled") == 1) {
 			System.DateTime now = System.DateTime.Now;
 			// An empty stored time counts as now, which gives a zero elapsed time.
-			System.DateTime previousEnergyTime = PlayerPrefs.GetString ("PreviousEnergyTime") == string.Empty ? System.DateTime.Now : System.Convert.ToDateTime (PlayerPrefs.GetString ("PreviousEnergyTime"));
+			System.DateTime previousEnergyTime = PlayerPrefs.GetString ("PreviousEnergyTime") == string.Empty ? System.DateTime.Now : System.Convert.ToDateTime (PlayerPrefs.GetString ("PreviousEnergyTime"), System.Globalization.CultureInfo.InvariantCulture);
 			System.TimeSpan diffEnergy = now - previousEnergyTime;
 
 
@@ -104,8 +104,8 @@ public class Notifications : MonoBehaviour {
 	void CheckTimes(){
 		
 		System.DateTime now = System.DateTime.Now;
-		System.DateTime previousEnergyTime = PlayerPrefs.GetString ("PreviousEnergyTime") == string.Empty ? System.DateTime.Now : System.Convert.ToDateTime (PlayerPrefs.GetString ("PreviousEnergyTime"));
-		System.DateTime previousCoinsTime = PlayerPrefs.GetString ("PreviousCoinsTime") == string.Empty ? System.DateTime.Now : System.Convert.ToDateTime (PlayerPrefs.GetString ("PreviousCoinsTime"));
+		System.DateTime previousEnergyTime = PlayerPrefs.GetString ("PreviousEnergyTime") == string.Empty ? System.DateTime.Now : System.Convert.ToDateTime (PlayerPrefs.GetString ("PreviousEnergyTime"), System.Globalization.CultureInfo.InvariantCulture);
+		System.DateTime previousCoinsTime = PlayerPrefs.GetString ("PreviousCoinsTime") == string.Empty ? System.DateTime.Now : System.Convert.ToDateTime (PlayerPrefs.GetString ("PreviousCoinsTime"), System.Globalization.CultureInfo.InvariantCulture);
 
 		System.TimeSpan diffEnergy = now - previousEnergyTime;
 		System.TimeSpan diffCoins = now - previousCoinsTime;
@@ -154,9 +154,9 @@ public class Notifications : MonoBehaviour {
 	void ScheduleEnergyNotification(){
 		if (PlayerPrefs.GetInt ("EnergyNotificationScheduled") == 0) {
 			PlayerPrefs.SetInt ("EnergyNotificationScheduled", 1);
-			// Stored with the local culture format and parsed back with Convert.ToDateTime, so
-			// both must use the same culture.
-			PlayerPrefs.SetString ("PreviousEnergyTime", System.DateTime.Now.ToString ());
+			// Stored and parsed back in the invariant culture, so a change of the device's
+			// language or region between sessions still reads it.
+			PlayerPrefs.SetString ("PreviousEnergyTime", System.DateTime.Now.ToString (System.Globalization.CultureInfo.InvariantCulture));
 			for (int i = 0; i < counter.Length; i++) {
 
 				counter [i].gameObject.SetActive (true);
@@ -172,7 +172,7 @@ public class Notifications : MonoBehaviour {
 	
 		if (PlayerPrefs.GetInt ("CoinsNotificationScheduled") == 0) {
 			PlayerPrefs.SetInt ("CoinsNotificationScheduled", 1);
-			PlayerPrefs.SetString ("PreviousCoinsTime", System.DateTime.Now.ToString ());
+			PlayerPrefs.SetString ("PreviousCoinsTime", System.DateTime.Now.ToString (System.Globalization.CultureInfo.InvariantCulture));
 
 		}
 

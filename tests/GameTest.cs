@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
@@ -19,6 +20,7 @@ public abstract class GameTest
 	protected GameTest()
 	{
 		PlayerPrefs.DeleteAll();
+		CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 		UnityEngine.Random.InitState(7);
 	}
 

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -238,10 +239,14 @@ public class MenuTests : GameTest
 	{
 		PlayerPrefs.SetInt("FirstTime", 1);
 		PlayerPrefs.SetInt("Energy", 0);
+		CultureInfo.CurrentCulture = new CultureInfo("th-TH");
 		string shown = Open("MainMenu");
 		Assert.Equal(1, PlayerPrefs.GetInt("EnergyNotificationScheduled"));
 		Assert.Contains("MainPanel/EnergyTimer text: 59:5", shown);
-		PlayerPrefs.SetString("PreviousEnergyTime", DateTime.Now.AddMinutes(-61).ToString());
+		CultureInfo.CurrentCulture = new CultureInfo("en-US");
+		Do("wait 1");
+		Assert.StartsWith("59:5", Find<Notifications>().counter[0].text);
+		PlayerPrefs.SetString("PreviousEnergyTime", DateTime.Now.AddMinutes(-61).ToString(CultureInfo.InvariantCulture));
 		PlayerPrefs.Reload();
 		string refilled = Do("wait 2");
 		Assert.Equal(10, PlayerPrefs.GetInt("Energy"));
@@ -254,7 +259,7 @@ public class MenuTests : GameTest
 	public void ACoinComesEachInterval()
 	{
 		PlayerPrefs.SetInt("CoinsNotificationScheduled", 1);
-		PlayerPrefs.SetString("PreviousCoinsTime", DateTime.Now.AddMinutes(-1441).ToString());
+		PlayerPrefs.SetString("PreviousCoinsTime", DateTime.Now.AddMinutes(-1441).ToString(CultureInfo.InvariantCulture));
 		Open("MainMenu");
 		Assert.Equal(0, PlayerPrefs.GetInt("MyCoins"));
 		string coin = Do("wait 2");
