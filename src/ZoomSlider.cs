@@ -34,6 +34,7 @@ public class ZoomSlider : MonoBehaviour, IDragHandler, IPointerDownHandler {
 	}
 
 	void OnEnable() {
+		ZoomSlider.zoomValue = 0f;
 		Vector2 v = new Vector2(sliderRadius, -maxSliderY);
 		v = v.normalized;
 		sliderIMG.rectTransform.anchoredPosition = v * sliderRadius;

@@ -129,6 +129,8 @@ public class HuntTests : GameTest
 		Assert.Contains("shown GameplayMenu/Scope", zoomed);
 		Assert.Contains("shown GameplayMenu/ZoomSlider", zoomed);
 		Assert.Contains("view: field of view 10", Do("slide 740 460"));
+		Do("GameplayControl.Pause");
+		Assert.Contains("view: field of view 60", Do("GameplayControl.Resume"));
 		Assert.Contains("view: field of view 35", Do("slide 740 360"));
 		Do("PlayerControl.ToggleZoom");
 		string back = Do("wait 0.5");
