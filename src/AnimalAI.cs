@@ -165,7 +165,7 @@ public class AnimalAI : MonoBehaviour {
 			transform.eulerAngles = rotationAlignment;
 		}
 	
-		if (run && !prepareRun) {
+		if (run && !prepareRun && !motionStopped) {
 			prepareRun = true;
 			if (!dead && !motionStopped) {
 				if (checkEnable) {
