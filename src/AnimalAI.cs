@@ -10,7 +10,7 @@ public class AnimalAI : MonoBehaviour {
 
 	public bool Attacker;
 	public bool crocodile;
-	public int idleAnims = 1;
+	public int idleAnims = 2;
 	public int walkAnims = 1;
 	public int sitIndex = 1;
 	public float walkSpeed = 1f;
