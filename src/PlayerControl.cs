@@ -152,7 +152,7 @@ public class PlayerControl : MonoBehaviour {
 		}
 		magazineTotal.text = gun.magazineSize.ToString ();
 		magazineCurrent.text = gun.magazineSize.ToString ();
-		if (PlayerPrefs.GetInt ("Gun") == 2) {
+		if (PlayerPrefs.GetInt ("Gun") >= 2) {
 			crossHair.GetComponent<Image> ().sprite = shotgunCrosshair;
 			crossHair.GetComponent<RectTransform> ().sizeDelta = new Vector2 (20, 20);
 		} else {
