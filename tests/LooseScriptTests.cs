@@ -39,8 +39,8 @@ public class LooseScriptTests : GameTest
 		{
 			target = new GameObject("Target");
 			target.transform.position = new Vector3(10, 0, 0);
-			follower = new GameObject("Follower", typeof(NavMeshAgent), typeof(chekinhhh));
-			follower.GetComponent<chekinhhh>().target = target;
+			follower = new GameObject("Follower", typeof(NavMeshAgent), typeof(FollowTarget));
+			follower.GetComponent<FollowTarget>().target = target;
 		});
 		Engine.Run(1);
 		target.transform.position = new Vector3(0, 0, 12);
