@@ -228,77 +228,77 @@ public class GameplayControl : MonoBehaviour
 	void UpdateObjectiveText () {
 
 		//Display the number of kills required
-		int objectiveText_Var1 = 0;
-		int objectiveText_Var2 = 0;
+		int current = 0;
+		int required = 0;
 
 		// Only the first zone with a goal is shown, in order head, neck, lung, body; with no zone
 		// goal the kill count is shown.
 		if (headShots > 0)
 		{
-			objectiveText_Var1 = headShotsCurrent;
-			objectiveText_Var2 = headShots;
+			current = headShotsCurrent;
+			required = headShots;
 		}
 		else if (neckShots > 0)
 		{
-			objectiveText_Var1 = neckShotsCurrent;
-			objectiveText_Var2 = neckShots;
+			current = neckShotsCurrent;
+			required = neckShots;
 		}
 		else if (lungShots > 0)
 		{
-			objectiveText_Var1 = lungShotsCurrent;
-			objectiveText_Var2 = lungShots;
+			current = lungShotsCurrent;
+			required = lungShots;
 		}
 		else if (bodyShots > 0)
 		{
-			objectiveText_Var1 = bodyShotsCurrent;
-			objectiveText_Var2 = bodyShots;
+			current = bodyShotsCurrent;
+			required = bodyShots;
 		}
 		else
 		{
-			objectiveText_Var1 = animalsCurrent;
-			objectiveText_Var2 = animals;
+			current = animalsCurrent;
+			required = animals;
 		}
 
 		// Clamped so extra hits show as 3/3, not 4/3.
-		if (objectiveText_Var1 > objectiveText_Var2)
+		if (current > required)
 		{
-			objectiveText_Var1 = objectiveText_Var2;
+			current = required;
 		}
 
 		if (PlayerPrefs.GetInt("LanguageSelection") == 0 || PlayerPrefs.GetInt("LanguageSelection") == 5)
 		{
-			gameplayObjectiveText.text = objective_UK + " (" + objectiveText_Var1 + "/" + objectiveText_Var2 + ")";
-			objectiveText2.text = objective_UK + " (" + objectiveText_Var1 + "/" + objectiveText_Var2 + ")";
-			objectiveText3.text = objective_UK + " (" + objectiveText_Var1 + "/" + objectiveText_Var2 + ")";
-			objectiveText4.text = objective_UK + " (" + objectiveText_Var1 + "/" + objectiveText_Var2 + ")";
+			gameplayObjectiveText.text = objective_UK + " (" + current + "/" + required + ")";
+			objectiveText2.text = objective_UK + " (" + current + "/" + required + ")";
+			objectiveText3.text = objective_UK + " (" + current + "/" + required + ")";
+			objectiveText4.text = objective_UK + " (" + current + "/" + required + ")";
 		}
 		else if (PlayerPrefs.GetInt("LanguageSelection") == 1)
 		{
-			gameplayObjectiveText.text = objective_Chineese + " (" + objectiveText_Var1 + "/" + objectiveText_Var2 + ")";
-			objectiveText2.text = objective_Chineese + " (" + objectiveText_Var1 + "/" + objectiveText_Var2 + ")";
-			objectiveText3.text = objective_Chineese + " (" + objectiveText_Var1 + "/" + objectiveText_Var2 + ")";
-			objectiveText4.text = objective_Chineese + " (" + objectiveText_Var1 + "/" + objectiveText_Var2 + ")";
+			gameplayObjectiveText.text = objective_Chineese + " (" + current + "/" + required + ")";
+			objectiveText2.text = objective_Chineese + " (" + current + "/" + required + ")";
+			objectiveText3.text = objective_Chineese + " (" + current + "/" + required + ")";
+			objectiveText4.text = objective_Chineese + " (" + current + "/" + required + ")";
 		}
 		else if (PlayerPrefs.GetInt("LanguageSelection") == 2)
 		{
-			gameplayObjectiveText.text = objective_French + " (" + objectiveText_Var1 + "/" + objectiveText_Var2 + ")";
-			objectiveText2.text = objective_French + " (" + objectiveText_Var1 + "/" + objectiveText_Var2 + ")";
-			objectiveText3.text = objective_French + " (" + objectiveText_Var1 + "/" + objectiveText_Var2 + ")";
-			objectiveText4.text = objective_French + " (" + objectiveText_Var1 + "/" + objectiveText_Var2 + ")";
+			gameplayObjectiveText.text = objective_French + " (" + current + "/" + required + ")";
+			objectiveText2.text = objective_French + " (" + current + "/" + required + ")";
+			objectiveText3.text = objective_French + " (" + current + "/" + required + ")";
+			objectiveText4.text = objective_French + " (" + current + "/" + required + ")";
 		}
 		else if (PlayerPrefs.GetInt("LanguageSelection") == 3)
 		{
-			gameplayObjectiveText.text = objective_Spanish + " (" + objectiveText_Var1 + "/" + objectiveText_Var2 + ")";
-			objectiveText2.text = objective_Spanish + " (" + objectiveText_Var1 + "/" + objectiveText_Var2 + ")";
-			objectiveText3.text = objective_Spanish + " (" + objectiveText_Var1 + "/" + objectiveText_Var2 + ")";
-			objectiveText4.text = objective_Spanish + " (" + objectiveText_Var1 + "/" + objectiveText_Var2 + ")";
+			gameplayObjectiveText.text = objective_Spanish + " (" + current + "/" + required + ")";
+			objectiveText2.text = objective_Spanish + " (" + current + "/" + required + ")";
+			objectiveText3.text = objective_Spanish + " (" + current + "/" + required + ")";
+			objectiveText4.text = objective_Spanish + " (" + current + "/" + required + ")";
 		}
 		else
 		{
-			gameplayObjectiveText.text = objective_Portuguese + " (" + objectiveText_Var1 + "/" + objectiveText_Var2 + ")";
-			objectiveText2.text = objective_Portuguese + " (" + objectiveText_Var1 + "/" + objectiveText_Var2 + ")";
-			objectiveText3.text = objective_Portuguese + " (" + objectiveText_Var1 + "/" + objectiveText_Var2 + ")";
-			objectiveText4.text = objective_Portuguese + " (" + objectiveText_Var1 + "/" + objectiveText_Var2 + ")";
+			gameplayObjectiveText.text = objective_Portuguese + " (" + current + "/" + required + ")";
+			objectiveText2.text = objective_Portuguese + " (" + current + "/" + required + ")";
+			objectiveText3.text = objective_Portuguese + " (" + current + "/" + required + ")";
+			objectiveText4.text = objective_Portuguese + " (" + current + "/" + required + ")";
 		}
 	}
 
@@ -576,15 +576,14 @@ public class GameplayControl : MonoBehaviour
 	/// </summary>
 	bool LevelClearCheck (string tag) {
 
-		bool isClear = false;
-		bool isCheckClear = false;
+		bool isHeadClear = false;
 		bool isBodyClear = false;
 		bool isNeckClear = false;
 		bool isLungClear = false;
 
 		if (animalsCurrent + 1 == animals) {
 			if (headShotsCurrent >= headShots) {
-				isCheckClear = true;
+				isHeadClear = true;
 			}
 
 			if (neckShotsCurrent >= neckShots) {
@@ -604,7 +603,7 @@ public class GameplayControl : MonoBehaviour
 					// Example: headShots 2 and headShotsCurrent 1 means this head shot meets the
 					// goal.
 					if (headShotsCurrent + 1 >= headShots) {
-						isCheckClear = true;
+						isHeadClear = true;
 					}
 					break;
 			
@@ -628,9 +627,7 @@ public class GameplayControl : MonoBehaviour
 			}
 		}
 
-		isClear = isCheckClear && isNeckClear && isBodyClear && isLungClear && !levelClear ? true : false;
-	
-		return isClear;
+		return isHeadClear && isNeckClear && isBodyClear && isLungClear && !levelClear;
 	}
 
 
@@ -703,9 +700,9 @@ public class GameplayControl : MonoBehaviour
 
 		// Sets the game over ad flag only in scenes "Level1" to "Level50"; non-campaign play sets
 		// it below whatever the scene.
-		for (int ama = 1; ama <= 50; ama++)
+		for (int level = 1; level <= 50; level++)
 		{
-			if (Application.loadedLevelName == "Level" + ama && GameOver_Ads)
+			if (Application.loadedLevelName == "Level" + level && GameOver_Ads)
 			{
 				PlayerPrefs.SetInt("adss_gameover", 1);
 				GameOver_Ads = false;
@@ -714,7 +711,7 @@ public class GameplayControl : MonoBehaviour
 
 		if (PlayerPrefs.GetInt("CampaignLoaded") == 0)
 		{
-			for (int ama = 1; ama <= 20; ama++)
+			for (int challenge = 1; challenge <= 20; challenge++)
 			{
 				if (GameOver_Ads)
 				{
@@ -735,9 +732,9 @@ public class GameplayControl : MonoBehaviour
 		if (PlayerPrefs.GetInt("CampaignLoaded") == 1) {
 			// The bound is < 50, so Level50 unlocks no next level and is handled by the completion
 			// check below. Example: clearing "Level7" stores Campaign 8.
-			for (int ama = 1; ama < 50; ama++) {
-				if (Application.loadedLevelName == "Level" + ama) {
-					PlayerPrefs.SetInt("Campaign",ama + 1);
+			for (int level = 1; level < 50; level++) {
+				if (Application.loadedLevelName == "Level" + level) {
+					PlayerPrefs.SetInt("Campaign",level + 1);
 					if (Clear_Ads == true)
 					{
 						PlayerPrefs.SetInt("adss_gameover", 1);
@@ -748,11 +745,11 @@ public class GameplayControl : MonoBehaviour
 			}
 		}
 		else {
-			for (int ama = 1; ama < 20; ama++) {
+			for (int challenge = 1; challenge < 20; challenge++) {
 				// Unlocks only go up, so replaying an earlier challenge does not lower the saved
 				// value.
-				if (Application.loadedLevelName == "Challenge" + ama && PlayerPrefs.GetInt("ChallengeUnlocked") < ama + 1) {
-					PlayerPrefs.SetInt("ChallengeUnlocked",ama + 1);
+				if (Application.loadedLevelName == "Challenge" + challenge && PlayerPrefs.GetInt("ChallengeUnlocked") < challenge + 1) {
+					PlayerPrefs.SetInt("ChallengeUnlocked",challenge + 1);
 				}
 
 				if (Clear_Ads == true)
