@@ -136,10 +136,9 @@ public class GunControl : MonoBehaviour
 				mainCamera.fieldOfView = cameraView;
 
 				//Reduce Gun Sensitivity while Zooming In
-				float normalView = cameraView;
 				// Sensitivity factor from the current FOV: at 60 it is 0 (full speed), at 10 it is
 				// 1 (speed x0.25). Example: FOV 35 gives 0.5, so drag speed is scaled by 0.625.
-				float value = (50 - (normalView - 10)) / 50;
+				float value = (50 - (cameraView - 10)) / 50;
 
 				// Uses fixedDeltaTime, which ActionCam scales with timeScale, so aiming slows down
 				// during slow motion as well.
@@ -242,7 +241,7 @@ public class GunControl : MonoBehaviour
 				positionAlignment = animScript.transform.position;
 				rotationAlignment = animScript.transform.eulerAngles;
 
-				bool hitButAlive = false;
+				bool finalShot = false;
 				string colliderTag = string.Empty;
 				// A Body hit is upgraded to Lung if any collider on the same ray is tagged Lung,
 				// because the body collider can hide the lung behind it.
@@ -253,16 +252,16 @@ public class GunControl : MonoBehaviour
 				else
 				{
 					RaycastHit[] allHits = Physics.RaycastAll(screenPosition, mainCamera.transform.forward);
-					bool hit1 = false;
+					bool lungHit = false;
 					for(int i=0; i<allHits.Length; i++)
 					{
 						if(allHits[i].collider.tag == "Lung")
 						{
-							hit1 = true;
+							lungHit = true;
 						}
 					}
 
-					if(hit1)
+					if(lungHit)
 					{
 						colliderTag = "Lung";
 					}
@@ -275,10 +274,10 @@ public class GunControl : MonoBehaviour
 				//if it hit Level Target
 				if(levelClearCheck(colliderTag) && animScript.DeathCheck(colliderTag))
 				{
-					hitButAlive = true;
+					finalShot = true;
 				}
 
-				if(hitButAlive)
+				if(finalShot)
 				{
 					// Close hits or a missing bullet prefab get a short slow-motion instead of the
 					// bullet camera.
