@@ -104,7 +104,7 @@ public class AnimalAI : MonoBehaviour {
 		
 
 		if (!stampede) {
-			PlayerIdleAnim();
+			PlayIdleAnim();
 		}
 		
 		myAudio.loop = false;
@@ -189,7 +189,7 @@ public class AnimalAI : MonoBehaviour {
 			adjust = false;
 			agent.velocity = Vector3.zero;
 			agent.Stop();
-			PlayerIdleAnim();
+			PlayIdleAnim();
 		}
 		
 		
@@ -262,7 +262,7 @@ public class AnimalAI : MonoBehaviour {
 		alignment = true;
 	}
 	
-	public void PlayerIdleAnim() {
+	public void PlayIdleAnim() {
 		if (!swimming) {
 			walking = false;
 			idle = true;
@@ -349,9 +349,7 @@ public class AnimalAI : MonoBehaviour {
 			destinationNumWalk = 0;
 		}
 		
-		int anim_num;
-		anim_num = Random.Range(0, walkAnims);
-		string parameter = "Walk" + anim_num.ToString();
+		string parameter = "Walk" + Random.Range(0, walkAnims).ToString();
 		anim.SetBool(parameter, true);
 		
 		int i;
@@ -558,7 +556,7 @@ public class AnimalAI : MonoBehaviour {
 		}
 		
 		// Called without a null check, so a subscriber must exist whenever an animal is hit.
-		enableHealthBar((int)Mathf.FloorToInt(health), transform);
+		enableHealthBar(Mathf.FloorToInt(health), transform);
 		
 	}
 	
