@@ -63,14 +63,14 @@ public class PlayerControl : MonoBehaviour {
 
 	void OnEnable(){
 		
-		AnimalAI.enableBiteImage+=EnableDeathImage;
+		AnimalAI.enableBiteImage+=EnableBiteImage;
 		AnimalAI.enableHealthBar+=EnableHealthBar;
 		
 	}
 	
 	void OnDisable(){
 		
-		AnimalAI.enableBiteImage-=EnableDeathImage;
+		AnimalAI.enableBiteImage-=EnableBiteImage;
 		AnimalAI.enableHealthBar-=EnableHealthBar;
 		
 	}
@@ -270,7 +270,7 @@ public class PlayerControl : MonoBehaviour {
 		}
 	}
 
-	void EnableDeathImage(string str){
+	void EnableBiteImage(string str){
 		biteImage.SetActive (true);
 		myAudio.PlayOneShot (playerDeathSFX);
 		gun.ShakeCamera ();
