@@ -18,7 +18,7 @@ public class ActionCamera : MonoBehaviour {
 	private Animator myAnim;
 	private AudioSource myAudio;
 	private RaycastHit hit;
-	private string tag;
+	private string hitArea;
 	
 	private bool assignState2Values;
 	private bool assignState3Values;
@@ -58,7 +58,7 @@ public class ActionCamera : MonoBehaviour {
 	
 	public void Initial(RaycastHit hitInfo, string hitArea) {
 		hit = hitInfo;
-		tag = hitArea;
+		this.hitArea = hitArea;
 	}
 	
 	public void GotoState1() {
@@ -150,7 +150,7 @@ public class ActionCamera : MonoBehaviour {
 
 				// Expects the struck collider's root to carry AnimalAI; the hit info and area come
 				// from Initial, which must be called before the bullet arrives.
-				hit.transform.root.GetComponent<AnimalAI>().GotHit(tag, hit);
+				hit.transform.root.GetComponent<AnimalAI>().GotHit(hitArea, hit);
 			}
 			
 			break;
